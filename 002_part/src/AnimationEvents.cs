@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AnimationEvents : MonoBehaviour {
+	public void Fixer()
+	{
+		PessengerPickUp.instance.PessenegrInBus ();
+	}
+}
