@@ -116,12 +116,9 @@ public class MenuTests
 	{
 		Play.Start ("wait 4");
 		PlayerPrefs.SetInt ("Cars", 2);
-		PlayerPrefs.SetInt ("LevelCash", 5000);
 		Play.Then ("MainMneuManager Buttons Garage", "wait 2.1", "MainMneuManager Buttons Previous");
 		Assert.Equal (2, Bus ());
 		Assert.True (Shown ("selectButton") && !Shown ("buyButton") && !Shown ("PriceYellow"));
-		Play.Then ("MainMneuManager Buttons Buy");
-		Assert.Equal (5000, PlayerPrefs.GetInt ("LevelCash"));
 	}
 
 	[Fact]

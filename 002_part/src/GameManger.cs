@@ -87,8 +87,8 @@ public class GameManger : MonoBehaviour {
 	{
 		//reduce time
 		CurrentLevelTime -= Time.deltaTime; 
-		// The seconds part is rounded up, so 61.2 seconds shows as 1:2 and 59.9 shows as 0:60.
-		TimeText.text = Mathf.FloorToInt (CurrentLevelTime / 60) + ":" + Mathf.CeilToInt (CurrentLevelTime % 60); 
+		// The seconds part is rounded down, as the minutes are, so 61.2 seconds shows as 1:1 and 59.9 as 0:59.
+		TimeText.text = Mathf.FloorToInt (CurrentLevelTime / 60) + ":" + Mathf.FloorToInt (CurrentLevelTime % 60); 
 		// When the countdown reaches zero the coroutine stops restarting itself, so the timer
 		// never runs again after expiry.
 		if (CurrentLevelTime <= 0f) 
@@ -290,9 +290,8 @@ public class GameManger : MonoBehaviour {
 				Advertisement.Show ();
 				adBool = false;
 			}
-			// Heyzap is checked after the other networks but inside the same adBool block, so it
-			// can show even when one was just shown.
-			if (HZInterstitialAd.IsAvailable ()) {
+			// Heyzap is the third choice, shown only when neither other network is ready.
+			else if (HZInterstitialAd.IsAvailable ()) {
 				HZInterstitialAd.Show ();
 				HZInterstitialAd.Fetch ();
 				adBool = false;

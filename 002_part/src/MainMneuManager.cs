@@ -329,9 +329,8 @@ public class MainMneuManager : MonoBehaviour {
 					buyButton.SetActive (true);
 				}
 			} else if (i == 0) {
-				// Cars never reaches MyCars.Length, so wrapping to the last bus always shows Buy
-				// here, even when it is owned.
-				if (PlayerPrefs.GetInt ("Cars") != MyCars.Length) {
+				// Cars holds the highest bought index, so the last bus is owned when Cars reaches it.
+				if (PlayerPrefs.GetInt ("Cars") != MyCars.Length - 1) {
 					buyButton.SetActive (true);
 					selectButton.SetActive (false);
 				} else {

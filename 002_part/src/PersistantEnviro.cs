@@ -12,7 +12,7 @@ public class PersistantEnviro : MonoBehaviour
     public static List<PersistantEnviro> _enviroList = new List<PersistantEnviro>();
     private void Awake() // Keep the first instance across scenes and destroy duplicates
     {
-        if (!_enviroList.Contains(this))
+        if (!_enviroList.Exists(enviro => enviro.name == name))
         {
              _enviroList.Add(this);
              DontDestroyOnLoad(gameObject);

@@ -161,14 +161,18 @@ public class PessengerPickUp : MonoBehaviour
     }
     public void PessenegrInBus()
     {
-        Player.GetComponent<Animator>().SetBool("DoorOpen", false);
-        pessenger1Check = false;
-        positionRotationCheck = false;
-        for (int b = 0; b < Pessenger1.Length; b++)
+        // Cleared by the drop once it begins, so the animation event then changes nothing.
+        if (AnimationEventBool)
         {
-            Pessenger1[b].GetComponent<Animator>().SetBool("Sit", true);
+            Player.GetComponent<Animator>().SetBool("DoorOpen", false);
+            pessenger1Check = false;
+            positionRotationCheck = false;
+            for (int b = 0; b < Pessenger1.Length; b++)
+            {
+                Pessenger1[b].GetComponent<Animator>().SetBool("Sit", true);
+            }
+            GameObject.FindGameObjectWithTag("WheelColliders").transform.localPosition = new Vector3(0f, 0f, 0f);
         }
-        GameObject.FindGameObjectWithTag("WheelColliders").transform.localPosition = new Vector3(0f, 0f, 0f);
     }
     void CameraRotationCorrection()
     {
