@@ -205,6 +205,7 @@ namespace UnityEngine
 		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
 		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
 		public static int Min (int a, int b) { return Math.Min (a, b); }
+		public static float Max (float a, float b) { return Math.Max (a, b); }
 	}
 
 	public static class Time

@@ -101,6 +101,7 @@ public class GameTests
 		Assert.False (Shown ("FailedPanel"));
 		Play.Then ("wait 3");
 		Assert.True (Shown ("FailedPanel") && !Shown ("ControlBtns"));
+		Assert.Equal ("0:0", Play.Object ("TimeText").GetComponent<Text> ().text);
 		Assert.Equal (1, Interstitials ());
 		Assert.True (Heyzap.HZInterstitialAd.IsAvailable ());
 	}
