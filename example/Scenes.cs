@@ -18,7 +18,7 @@ public static class Scenes
 	{
 		var o = new GameObject (name) { tag = tag };
 		o.transform.SetParent (parent?.transform);
-		o.transform.position = new Vector3 (x, y, z);
+		o.transform.localPosition = new Vector3 (x, y, z);
 		o.SetActive (active);
 		return o;
 	}
@@ -160,27 +160,27 @@ public static class Scenes
 		var gate = Add<GateOpen> (Box (Make ("GateOpen", level, true, "Untagged", 10), true));
 		gate.OnPerformAction = new UnityEvent ();
 		gate.OnPerformAction.AddListener (gate.action);
-		Add<Animator> (Make ("MainGate", gate.gameObject, true, "MainGate", 10, 0, 3)).enabled = false;
+		Add<Animator> (Make ("MainGate", gate.gameObject, true, "MainGate", 0, 0, 3)).enabled = false;
 
 		var gas = Box (Make ("GasStationCollisionScripy", level, true, "Untagged", 20), true);
 		Add<GasStationCollisionScripy> (gas);
-		Add<LookAt> (Make ("Camera", Make ("GasStationCamera", gas, true, "GasStationCamera", 17, 3, -4), false));
-		Add<Animator> (Make ("FuelMan", gas, true, "FuelMan", 22, 0, 3));
+		Add<LookAt> (Make ("Camera", Make ("GasStationCamera", gas, true, "GasStationCamera", -3, 3, -4), false));
+		Add<Animator> (Make ("FuelMan", gas, true, "FuelMan", 2, 0, 3));
 		Make ("Image", Make ("FuelImage", gas, true, "FuelImage"), false);
 
 		var pickUp = Add<PessengerPickUp> (Box (Make ("PessengerPickUp", level, true, "Untagged", 30), true));
 		pickUp.Pessenger1 = new GameObject[0];
 		pickUp.Pessengers = new GameObject[3];
-		var waiting = Make ("Pessenger1Bus", pickUp.gameObject, true, "Pessenger1Bus", 30, 0, 6);
+		var waiting = Make ("Pessenger1Bus", pickUp.gameObject, true, "Pessenger1Bus", 0, 0, 6);
 		for (int i = 0; i < 3; i++) {
-			var pessenger = Box (Make ("Pessenger1", waiting, true, "Pessenger1", 29 + i, 0, 6), false, 0.5f, 2, 0.5f);
+			var pessenger = Box (Make ("Pessenger1", waiting, true, "Pessenger1", i - 1), false, 0.5f, 2, 0.5f);
 			Add<Animator> (pessenger);
 			Add<NavMeshAgent> (pessenger);
 			Add<AnimationEvents> (pessenger);
 			pickUp.Pessengers [i] = pessenger;
 		}
-		Add<CollisionCount> (Box (Make ("Destination", pickUp.gameObject, true, "Destination", 30, 0, 3), true, 1, 2, 1));
-		Make ("P1Position", pickUp.gameObject, true, "P1Position", 30, 0, 3);
+		Add<CollisionCount> (Box (Make ("Destination", pickUp.gameObject, true, "Destination", 0, 0, 3), true, 1, 2, 1));
+		Make ("P1Position", pickUp.gameObject, true, "P1Position", 0, 0, 3);
 		var arrows = Make ("Arrows", level, true, "Arrows");
 		var arrows2 = Make ("Arrows2", level, true, "Arrows2");
 		for (int i = 0; i < 2; i++) {
@@ -190,8 +190,8 @@ public static class Scenes
 
 		var drop = Add<PessenegrDrop> (Box (Make ("PessenegrDrop", level, true, "Untagged", 40), true));
 		drop.Pessenger1 = new GameObject[0];
-		Make ("DropPoint", drop.gameObject, true, "DropPoint", 40, 0, 2);
-		Make ("DropDestination", drop.gameObject, true, "DropDestination", 40, 0, 6);
+		Make ("DropPoint", drop.gameObject, true, "DropPoint", 0, 0, 2);
+		Make ("DropDestination", drop.gameObject, true, "DropDestination", 0, 0, 6);
 
 		Add<LevelCompleteCollider> (Box (Make ("LevelCompleteCollider", level, true, "Untagged", 50), true));
 		Add<LevelFailedCollider> (Box (Make ("LevelFailedCollider", level, true, "Untagged", 56), true));
