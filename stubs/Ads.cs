@@ -31,12 +31,9 @@ namespace admob
 	public class AdSize
 	{
 		public static AdSize MediumRectangle = new AdSize (300, 250);
-		public int width, height;
 
 		public AdSize (int width, int height)
 		{
-			this.width = width;
-			this.height = height;
 		}
 	}
 

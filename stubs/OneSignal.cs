@@ -6,7 +6,7 @@ public class OneSignal
 {
 	public delegate void NotificationOpened (OSNotificationOpenedResult result);
 
-	public enum OSInFocusDisplayOption { None, InAppAlert, Notification }
+	public enum OSInFocusDisplayOption { None, Notification }
 
 	public static OSInFocusDisplayOption inFocusDisplayType;
 	public static NotificationOpened notificationOpened;

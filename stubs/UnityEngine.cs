@@ -203,7 +203,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
-		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
 		public static int Min (int a, int b) { return Math.Min (a, b); }
 		public static float Max (float a, float b) { return Math.Max (a, b); }
 	}
@@ -212,7 +211,6 @@ namespace UnityEngine
 	{
 		public static float timeScale = 1f;
 		public static float deltaTime { get; internal set; }
-		public static float time { get { return (float)Engine.time; } }
 	}
 
 	public class WaitForSeconds
