@@ -3,14 +3,10 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class GameTests
 {
-	static bool Shown (string name)
-	{
-		return Play.Active (name);
-	}
-
 	static Animator Animator (string name)
 	{
 		return Play.Object (name).GetComponent<Animator> ();
@@ -27,11 +23,10 @@ public class GameTests
 	}
 
 	// Level n, with the bus stopped at the pickup until the passengers ride with it.
-	static GameObject PickUp (int n)
+	static void PickUp (int n)
 	{
 		Play.Level (n);
 		Play.Then ("move Player 30 0 0", "wait 15");
-		return GameObject.FindGameObjectWithTag ("Player");
 	}
 
 	[Fact]
@@ -58,11 +53,10 @@ public class GameTests
 		Assert.True (Play.Object ("startEngineBtn").transform.localScale.x > 1);
 		Play.Then ("GameManger Button StartEngine");
 		Assert.True (!Shown ("StartEnginePanel") && Shown ("ControlBtns"));
-		var controllers = new[] { 2, 0, 1 }.Select (c => {
+		foreach (var controller in new[] { 2, 0, 1 }) {
 			Play.Then ("GameManger Button ChangeControl");
-			return RCC_MobileButtons.instance.controller;
-		});
-		Assert.Equal (new[] { 2, 0, 1 }, controllers.ToArray ());
+			Assert.Equal (controller, RCC_MobileButtons.instance.controller);
+		}
 		var innerCamera = GameObject.FindGameObjectWithTag ("InnerCam").transform.GetChild (0).gameObject;
 		Play.Then ("GameManger Button CameraChange");
 		Assert.True (innerCamera.activeSelf && !Shown ("MainCamera"));
@@ -208,7 +202,7 @@ public class GameTests
 	[Fact]
 	public void TheSeatingAnimationEventActsOnlyBeforeTheDrop ()
 	{
-		var bus = PickUp (1);
+		PickUp (1);
 		Play.Then ("Pessenger1 Fixer");
 		Assert.True (Pessengers ().All (p => p.GetComponent<Animator> ().GetBool ("Sit")) && !Animator ("Bus0").GetBool ("DoorOpen"));
 		Assert.Equal (0, GameObject.FindGameObjectWithTag ("WheelColliders").transform.localPosition.y);

@@ -2,17 +2,13 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class MenuTests
 {
 	static bool Interactable (int level)
 	{
 		return Play.Object ("Levels" + level).GetComponent<Button> ().interactable;
-	}
-
-	static bool Shown (string name)
-	{
-		return Play.Active (name);
 	}
 
 	[Fact]

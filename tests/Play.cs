@@ -57,7 +57,7 @@ static class Play
 		return Engine.objects.First (o => o.name == name);
 	}
 
-	public static bool Active (string name)
+	public static bool Shown (string name)
 	{
 		return Object (name).activeInHierarchy;
 	}
