@@ -95,7 +95,7 @@ public class GameTests
 		Assert.False (Shown ("FailedPanel"));
 		Play.Then ("wait 3");
 		Assert.True (Shown ("FailedPanel") && !Shown ("ControlBtns"));
-		Assert.Equal ("0:0", Play.Object ("TimeText").GetComponent<Text> ().text);
+		Assert.Equal ("0:00", Play.Object ("TimeText").GetComponent<Text> ().text);
 		Assert.Equal (1, Interstitials ());
 		Assert.True (Heyzap.HZInterstitialAd.IsAvailable ());
 	}
@@ -173,8 +173,11 @@ public class GameTests
 	[Fact]
 	public void PassengersGetOffAtTheDropAndTheLevelCompletes ()
 	{
-		PickUp (1);
-		Play.Then ("move Player 40 0 0", "wait 12");
+		// Drives on as soon as the controls come back, and the drop hides them again.
+		Play.Level (1);
+		Play.Then ("move Player 30 0 0", "wait 14", "move Player 40 0 0", "wait 0.5");
+		Assert.False (Shown ("ControlBtns"));
+		Play.Then ("wait 11.5");
 		Assert.True (Pessengers ().Any (p => p.transform.position.z > 2) && !Shown ("CompletePanel"));
 		Play.Then ("wait 9");
 		Assert.All (Pessengers (), p => Assert.True (p.transform.parent == null && p.GetComponent<Animator> ().GetBool ("IdleAgain")));

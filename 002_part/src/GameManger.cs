@@ -85,10 +85,10 @@ public class GameManger : MonoBehaviour {
 	//count down time, level failed when it runs out
 	IEnumerator timerCheck ()
 	{
-		//reduce time, down to zero so the last frame shows 0:0
+		//reduce time, down to zero so the last frame shows 0:00
 		CurrentLevelTime = Mathf.Max (CurrentLevelTime - Time.deltaTime, 0); 
-		// The seconds part is rounded down, as the minutes are, so 61.2 seconds shows as 1:1 and 59.9 as 0:59.
-		TimeText.text = Mathf.FloorToInt (CurrentLevelTime / 60) + ":" + Mathf.FloorToInt (CurrentLevelTime % 60); 
+		// The seconds part is rounded down, as the minutes are, and shown in two digits, so 61.2 seconds shows as 1:01 and 59.9 as 0:59.
+		TimeText.text = Mathf.FloorToInt (CurrentLevelTime / 60) + ":" + Mathf.FloorToInt (CurrentLevelTime % 60).ToString ("00"); 
 		// When the countdown reaches zero the coroutine stops restarting itself, so the timer
 		// never runs again after expiry.
 		if (CurrentLevelTime <= 0f) 

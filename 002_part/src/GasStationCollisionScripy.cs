@@ -20,9 +20,8 @@ public class GasStationCollisionScripy : MonoBehaviour {
 			GameObject.FindGameObjectWithTag ("FuelMan").GetComponent<Animator> ().SetBool ("Fuel", true);
 			GameObject.FindGameObjectWithTag ("FuelImage").transform.GetChild (0).gameObject.SetActive (true);
 			GasStationChecker = true;
-			// OnTriggerStay calls this every physics step until Checker clears, so several
-			// ControlsActive calls can be queued in the 10 seconds.
 			Invoke ("ControlsActive", 10);
+			Checker = false; 
 		}
 	}
 

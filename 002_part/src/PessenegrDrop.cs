@@ -50,11 +50,12 @@ public class PessenegrDrop : MonoBehaviour
                 Pessenger1[i].GetComponent<Animator>().SetBool("IdleAgain", true);
             }
         }
-        // PessenegrInBus clears positionRotationCheck; the delayed call clears cameraRotation,
-        // after which no more calls are queued.
+        // PessenegrInBus clears positionRotationCheck; cameraRotation clears as the call is
+        // queued, so it is queued once.
         if (!positionRotationCheck && cameraRotation)
         {
             Invoke("CameraRotationCorrection", 2f);
+            cameraRotation = false;
         }
     }
     private void OnTriggerStay(Collider col)

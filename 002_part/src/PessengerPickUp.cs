@@ -68,6 +68,7 @@ public class PessengerPickUp : MonoBehaviour
         if (!positionRotationCheck && cameraRotation)
         {
             Invoke("CameraRotationCorrection", 2f);
+            cameraRotation = false;
         }
     }
     private void OnTriggerStay(Collider col)
