@@ -2,14 +2,14 @@ using UnityEngine;
 
 public class CollisionCount : MonoBehaviour {
 
-	int i;
+	int count;
 
 	void OnTriggerEnter(Collider col)
 	{
 		if (col.gameObject.tag == "Pessenger1") {
 			print ("Collide");
-			i++;
-			print (i);
+			count++;
+			print (count);
 		} 
 	}
 }

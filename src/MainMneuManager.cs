@@ -41,8 +41,7 @@ public class MainMneuManager : MonoBehaviour {
 	public AudioSource AS;
 	public AudioClip AC;
 
-	int i;
-	static OneSignal.NotificationOpened vi;
+	int carIndex;
 
 	static void HandleNotificationOpened(OSNotificationOpenedResult result)
 	{
@@ -158,8 +157,8 @@ public class MainMneuManager : MonoBehaviour {
 		if (name == "Select") {
 			AS.PlayOneShot (AC);
 			FadeInAndOut (LevelSelectionPanel, GaragePanel);
-			// i is the garage index of the bus shown, stored as currentVehicle for the game scene.
-			currentVehicle = i; 
+			// carIndex is the garage index of the bus shown, stored as currentVehicle for the game scene.
+			currentVehicle = carIndex; 
 			//remove add on garauge panel, show add on level selection
 			admob.Admob.Instance ().removeBanner ("BS");
 			admob.Admob.Instance ().showBannerRelative (new admob.AdSize (400, 70), admob.AdPosition.BOTTOM_RIGHT, 0, "LS");
@@ -171,7 +170,7 @@ public class MainMneuManager : MonoBehaviour {
 			FadeInAndOut (GaragePanel, MainMenuPanel);
 			// The Cars key holds the highest bought index, so index 0 through Cars can be
 			// selected.
-			if (i < PlayerPrefs.GetInt ("Cars") + 1) {
+			if (carIndex < PlayerPrefs.GetInt ("Cars") + 1) {
 				selectButton.SetActive (true);
 				buyButton.SetActive (false);
 			}
@@ -281,19 +280,19 @@ public class MainMneuManager : MonoBehaviour {
 			AS.PlayOneShot (AC);
 			// Next wraps from the last bus back to 0; the wrap uses fixed indexes 0 and 2, so the
 			// garage holds exactly three buses.
-			if (i != MyCars.Length - 1) {
-				if (i < PlayerPrefs.GetInt ("Cars")) {
+			if (carIndex != MyCars.Length - 1) {
+				if (carIndex < PlayerPrefs.GetInt ("Cars")) {
 					selectButton.SetActive (true);
 					buyButton.SetActive (false);
 				} else {
 					selectButton.SetActive (false);
 					buyButton.SetActive (true);
 				}
-				i++;
-				MyCars [i].SetActive (true);
-				MyCars [i - 1].SetActive (false);
-			} else if (i == MyCars.Length - 1) {
-				i = 0;
+				carIndex++;
+				MyCars [carIndex].SetActive (true);
+				MyCars [carIndex - 1].SetActive (false);
+			} else if (carIndex == MyCars.Length - 1) {
+				carIndex = 0;
 				MyCars [2].SetActive (false);
 				MyCars [0].SetActive (true);
 				selectButton.SetActive (true);
@@ -316,19 +315,19 @@ public class MainMneuManager : MonoBehaviour {
 		//previous btn
 		if (name == "Previous") {
 			AS.PlayOneShot (AC);
-			if (i != 0) {
-				i--;
-				MyCars [i].SetActive (true);
-				MyCars [i + 1].SetActive (false);
+			if (carIndex != 0) {
+				carIndex--;
+				MyCars [carIndex].SetActive (true);
+				MyCars [carIndex + 1].SetActive (false);
 
-				if (i < PlayerPrefs.GetInt ("Cars") + 1) {
+				if (carIndex < PlayerPrefs.GetInt ("Cars") + 1) {
 					selectButton.SetActive (true);
 					buyButton.SetActive (false);
 				} else {
 					selectButton.SetActive (false);
 					buyButton.SetActive (true);
 				}
-			} else if (i == 0) {
+			} else if (carIndex == 0) {
 				// Cars holds the highest bought index, so the last bus is owned when Cars reaches it.
 				if (PlayerPrefs.GetInt ("Cars") != MyCars.Length - 1) {
 					buyButton.SetActive (true);
@@ -337,7 +336,7 @@ public class MainMneuManager : MonoBehaviour {
 					selectButton.SetActive (true);
 					buyButton.SetActive (false);
 				}
-				i = MyCars.Length - 1;
+				carIndex = MyCars.Length - 1;
 				MyCars [0].SetActive (false);
 				MyCars [2].SetActive (true);
 			}

@@ -17,7 +17,6 @@ public class PessengerPickUp : MonoBehaviour
     public GameObject Postions;
     public GameObject Destination;
     public GameObject positionPoint;
-    private int a;
     public bool wheelCheck;
     public bool cameraRotation;
     public bool triggerStayCheck;
