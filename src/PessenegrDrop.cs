@@ -137,7 +137,7 @@ public class PessenegrDrop : MonoBehaviour
             {
                 yield return new WaitForSeconds(1.5f);
                 Pessenger1[i].transform.position += Vector3.down * 0.25f;
-                Pessenger1[i].transform.position = Pessenger1[i].transform.position + Vector3.left * -1f;
+                Pessenger1[i].transform.position += Vector3.right;
                 Pessenger1[i].transform.rotation = DropPoint.transform.rotation;
                 Pessenger1[i].transform.position = DropPoint.transform.position;
                 Pessenger1[i].GetComponent<Animator>().SetBool("SitFalse", true);
@@ -158,7 +158,7 @@ public class PessenegrDrop : MonoBehaviour
         }
     }
     void GotoDestination() {
-        GameObject.FindGameObjectWithTag("WheelColliders").transform.localPosition = new Vector3(0f, 0f, 0f);
+        GameObject.FindGameObjectWithTag("WheelColliders").transform.localPosition = Vector3.zero;
         Player.GetComponent<Animator>().SetBool("DoorOpen", false);
         pessenger1Check = false;
         // CameraRotationCorrection parents the passengers to the bus, so unparenting must come
@@ -169,7 +169,7 @@ public class PessenegrDrop : MonoBehaviour
             Pessenger1[a].transform.SetParent(null);
         }
         // On level child 7 passengers are hidden instead of completing the level.
-        if (GameManger.instance.Levels.transform.GetChild(7).gameObject.activeInHierarchy == true)
+        if (GameManger.instance.Levels.transform.GetChild(7).gameObject.activeInHierarchy)
         {
             for (int j = 0; j < Pessenger1.Length; j++)
             {
@@ -187,7 +187,7 @@ public class PessenegrDrop : MonoBehaviour
         if (AnimationEventBool)
         {
             print("PessengerinBusCalled");
-            if (GameManger.instance.Levels.transform.GetChild(1).gameObject.activeInHierarchy == true)
+            if (GameManger.instance.Levels.transform.GetChild(1).gameObject.activeInHierarchy)
             {
                 Player.GetComponent<Animator>().SetBool("DoorOpen", false);
                 pessenger1Check = false;
@@ -196,7 +196,7 @@ public class PessenegrDrop : MonoBehaviour
                 {
                     Pessenger1[i].GetComponent<Animator>().SetBool("Sit", true);
                 }
-                GameObject.FindGameObjectWithTag("WheelColliders").transform.localPosition = new Vector3(0f, 0f, 0f);
+                GameObject.FindGameObjectWithTag("WheelColliders").transform.localPosition = Vector3.zero;
             }
         }
     }

@@ -48,7 +48,7 @@ public class PessengerPickUp : MonoBehaviour
             Player.GetComponent<Animator>().SetBool("DoorOpen", false);
             pessenger1Check = false;
             positionRotationCheck = false;
-            GameObject.FindGameObjectWithTag("WheelColliders").transform.localPosition = new Vector3(0f, 0f, 0f);
+            GameObject.FindGameObjectWithTag("WheelColliders").transform.localPosition = Vector3.zero;
         }
         for (int a = 0; a < Pessengers.Length; a++)
         {
@@ -153,7 +153,7 @@ public class PessengerPickUp : MonoBehaviour
         Invoke("CameraTemp", 0.1f);
         GameManger.instance.ControlBtns.SetActive(true);
         // Disables this component, ending its Update.
-        GetComponent<PessengerPickUp>().enabled = false;
+        enabled = false;
     }
     void CameraTemp()
     {
@@ -171,7 +171,7 @@ public class PessengerPickUp : MonoBehaviour
             {
                 Pessenger1[b].GetComponent<Animator>().SetBool("Sit", true);
             }
-            GameObject.FindGameObjectWithTag("WheelColliders").transform.localPosition = new Vector3(0f, 0f, 0f);
+            GameObject.FindGameObjectWithTag("WheelColliders").transform.localPosition = Vector3.zero;
         }
     }
     void CameraRotationCorrection()
